@@ -1,0 +1,10 @@
+/*
+ * Interface for an operation result that exposes its Status through getStatus.
+ */
+namespace Com.Google.Android.Gms.Common.Api
+{
+	public interface Result
+	{
+		Status getStatus();
+	}
+}

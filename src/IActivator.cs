@@ -1,0 +1,7 @@
+/// <summary>
+/// Contract for objects that can be switched on and off.
+/// </summary>
+interface IActivator{
+	void Activate();
+	void Deactivate();
+}

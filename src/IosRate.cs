@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class IosRate : MonoBehaviour
+{
+    public static void RateRequest()
+    {
+    }
+
+}

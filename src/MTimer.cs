@@ -1,0 +1,223 @@
+using System;
+using PribeNex;
+using UnityEngine;
+
+public class MTimer : MSingleton<MTimer>
+{
+	public Action<string> onTimerUpdated;
+	public Action<int> onLiveAdded;
+
+	public const int MAX_LIVES = 5;
+	public const int TIME_TO_GET_LIVE = 20 * 60;
+
+    public int currentLives = 5;
+
+    public int currentTimeToWait;
+
+    private int _timeToGetAllLives;
+
+	private bool _isPaused;
+    private int maxTimeToWait = 20*60*5;
+
+
+    public void Initialize()
+	{
+		NotificationManager.CancelAllLocalNotiffications();
+		_timeToGetAllLives = 20 * 60 * 5;
+		LoadSnapshoot();
+	}
+
+    private void LoadSnapshoot()
+    {
+	    CancelInvoke("LiveTimer");
+        if (EncryptedPlayerPrefs.HasKey("t") && EncryptedPlayerPrefs.HasKey("sysString"))
+        {
+           
+            String time = EncryptedPlayerPrefs.GetString("sysString");
+            int currentTimer = EncryptedPlayerPrefs.GetInt("t", -1);
+
+            if (time == "ERROR" || currentTimer == -1)
+            {
+	            currentLives = 0;
+                currentTimeToWait = maxTimeToWait;
+                InvokeRepeating("LiveTimer", 1f, 1f);
+                return;
+            }
+
+            DateTime currentTime = DateTime.Now;
+            long temp = Convert.ToInt64(time);
+            DateTime oldDate = DateTime.FromBinary(temp);
+            TimeSpan difference = currentTime.Subtract(oldDate);
+           
+
+            if (currentTimer == 0)
+            {
+	            currentTimeToWait = 0;
+	            currentLives = 5;
+	            OnTimerUpdated(0, currentLives);
+	            OnNewLiveArrived(currentLives, MAX_LIVES);
+            }
+            else
+            {
+	            if (difference.TotalSeconds > maxTimeToWait){
+		            currentTimeToWait = 0;
+	            }
+	            else
+	            {
+		            currentTimeToWait = (int) (currentTimer - (int) difference.TotalSeconds);
+	            }
+
+
+	            if (currentTimeToWait > 0)
+	            {
+					currentLives = Mathf.FloorToInt((((_timeToGetAllLives - currentTimeToWait) * 5 / _timeToGetAllLives)));
+		            InvokeRepeating("LiveTimer", 1f, 1f);
+	            }
+	            else
+	            {
+		            currentTimeToWait = 0;
+		            currentLives = 5;
+					OnTimerUpdated(0, currentLives);
+					OnNewLiveArrived(currentLives, MAX_LIVES);
+		            
+	            }
+            }
+            
+        }
+        else
+        {
+            currentTimeToWait = 0;
+            currentLives = 5;
+	        OnTimerUpdated(0, currentLives);
+	        OnNewLiveArrived(currentLives, MAX_LIVES);
+        }
+    }
+
+	private void SaveSnapshoot(bool setNotification)
+	{
+       
+		if (setNotification && currentTimeToWait > 10)
+		{
+			NotificationManager.SetLocalNotiffication(TimeSpan.FromSeconds(currentTimeToWait),Language.Get("_NOTIFICATION_TITLE"),Language.Get("_NOTIFICATION_BODY"));
+        }
+        EncryptedPlayerPrefs.SetString("sysString", DateTime.Now.ToBinary().ToString());
+		EncryptedPlayerPrefs.SetInt("t", currentTimeToWait);
+        PlayerPrefs.Save();
+    }
+
+	public bool UseLive()
+	{
+		if (currentLives == 0)
+		{
+			MSingleton<PopupManager>.Instance.CreateTooltip(Language.Get("_NO_ENERGY_TOOLTIP"));
+			return false;
+		}
+		currentLives--;
+		currentTimeToWait += TIME_TO_GET_LIVE;
+		CancelInvoke("LiveTimer");
+		InvokeRepeating("LiveTimer", 1f, 1f);
+
+		return true;
+	}
+
+	public void AddLive()
+	{
+		CancelInvoke("LiveTimer");
+		if (currentLives < MAX_LIVES){
+			
+			MSingleton<PopupManager>.Instance.CreateTooltip("+1 Energy");
+			currentLives++;
+			currentTimeToWait = Mathf.Clamp(currentTimeToWait - TIME_TO_GET_LIVE, 0, _timeToGetAllLives);
+			OnNewLiveArrived(currentLives, MAX_LIVES);
+			if (currentLives == MAX_LIVES)
+			{
+				OnTimerUpdated(0, MAX_LIVES);
+				
+			} else if (currentTimeToWait > 0)
+			{
+				InvokeRepeating("LiveTimer", 1f, 1f);
+			}
+			SaveSnapshoot(false);
+		}
+	}
+
+	private void LiveTimer()
+	{
+		var keepLives = currentLives;
+		currentTimeToWait--;
+
+		if (currentTimeToWait == 0)
+		{
+			currentLives = MAX_LIVES;
+			CancelInvoke("LiveTimer");
+            
+		}
+		else
+		{
+			currentLives = Mathf.FloorToInt((((_timeToGetAllLives - currentTimeToWait) * 5 / _timeToGetAllLives)));
+        }
+
+		OnTimerUpdated(currentTimeToWait, currentLives);
+
+		if (keepLives != currentLives)
+		{
+			OnNewLiveArrived(currentLives, MAX_LIVES);
+		}
+	}
+
+	private void OnTimerUpdated(int timeLeft, int lives)
+	{
+		String str = String.Empty;
+		if (timeLeft > 0)
+		{
+
+			int timeLeftToGetLive = 0;
+			if (timeLeft <= TIME_TO_GET_LIVE){
+				timeLeftToGetLive = timeLeft;
+			}
+			else
+			{
+				int timeTimes = Mathf.FloorToInt(timeLeft / TIME_TO_GET_LIVE);
+				timeLeftToGetLive = timeLeft - (timeTimes * TIME_TO_GET_LIVE);
+			}
+
+
+			TimeSpan timeLeftSpan = new TimeSpan();
+			timeLeftSpan = TimeSpan.FromSeconds(timeLeftToGetLive);
+			str = String.Format("{0:00}:{1:00}", timeLeftSpan.Minutes, timeLeftSpan.Seconds);
+		}
+		if (onTimerUpdated != null)
+		{
+			onTimerUpdated(str);
+		}
+	}
+
+	private void OnNewLiveArrived(int currentLives, int maxLives)
+	{
+		if (onLiveAdded != null)
+		{
+			onLiveAdded(currentLives);
+		}
+	}
+
+	void OnApplicationQuit()
+	{
+		SaveSnapshoot(true);
+	}
+
+	void OnApplicationPause(bool pauseStatus)
+	{
+		if (_isPaused && !pauseStatus)
+		{
+			_isPaused = false;
+			LoadSnapshoot();
+		}
+		else if (pauseStatus)
+		{
+			_isPaused = true;
+			SaveSnapshoot(true);
+		}
+
+
+	}
+}

@@ -1,0 +1,3 @@
+public class MoreGames_Popup_Data
+{
+}

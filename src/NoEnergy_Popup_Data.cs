@@ -1,0 +1,4 @@
+public class NoEnergy_Popup_Data
+{
+    
+}

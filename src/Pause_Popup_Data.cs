@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Pause_Popup_Data
+{
+    
+}

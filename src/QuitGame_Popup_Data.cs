@@ -1,0 +1,4 @@
+public class QuitGame_Popup_Data
+{
+    
+}
