@@ -24,7 +24,7 @@ public abstract class BasePopup : MonoBehaviour
         StartCoroutine("AnimateCanvases");
     }
 
-    public virtual void HidePopup(Action finaly)
+    public virtual void HidePopup(Action finaly = null)
     {
         _finalAction = finaly;
         isShowed = false;

@@ -3,5 +3,6 @@
 /// </summary>
 public enum CollectableItemType{
 	blue_diamond,
-	item_key
+	item_key,
+	GEM_50
 }

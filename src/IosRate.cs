@@ -4,6 +4,7 @@ public class IosRate : MonoBehaviour
 {
     public static void RateRequest()
     {
+        UnityEngine.iOS.Device.RequestStoreReview();
     }
 
 }

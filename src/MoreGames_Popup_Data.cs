@@ -1,3 +1,3 @@
-public class MoreGames_Popup_Data
+public class MoreGames_Popup_Data : PopupData
 {
 }

@@ -1,4 +1,4 @@
-public class NoEnergy_Popup_Data
+public class NoEnergy_Popup_Data : PopupData
 {
     
 }

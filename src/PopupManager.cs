@@ -43,6 +43,12 @@ public class PopupManager : MSingleton<PopupManager>
         return null;
     }
 
+    // Opens the popup with the first entry of datas that is a T.
+    public BasePopup CreatePopup<T>(PopupType type, PopupData[] datas)
+    {
+        return CreatePopup<T>(type, datas.OfType<T>().FirstOrDefault());
+    }
+
     public void OnPopupHided(BasePopup o)
     {
         Destroy(o.gameObject);

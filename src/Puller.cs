@@ -6,12 +6,6 @@
  */
 using UnityEngine;
 
-public enum FxType
-{
-	diamondSmall_collect, portal_GetIn, hitGroundBats, jumpLongFx, jumpStartFx, jumpFx, bloodSplashFx, bloodFountainFx, hitCellingFx
-	, keyCollectedFx, destroyPlatform, gemGreenBig
-}
-
 public class Puller : MSingleton<Puller>
 {
 	public SimplePull pullDiamondFx;

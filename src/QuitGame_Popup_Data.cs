@@ -1,4 +1,4 @@
-public class QuitGame_Popup_Data
+public class QuitGame_Popup_Data : PopupData
 {
     
 }

@@ -1,4 +1,4 @@
-public class RateUsPopupData
+public class RateUsPopupData : PopupData
 {
     
 }

@@ -80,7 +80,7 @@ public class Settings_Popup : BasePopup
 
     public void OnButtonPrivacyPolicy()
     {
-        Application.OpenURL("https://callafen.com/privacy-policy/");
+        Application.OpenURL(GameData.PRIVACY_POLICY_URL);
     }
 
     public void OnButtonRateUs()
@@ -90,11 +90,11 @@ public class Settings_Popup : BasePopup
         PlayerPrefs.SetInt("Rated", 1);
         if (Application.platform == RuntimePlatform.Android)
         {
-            Application.OpenURL("https://play.google.com/store/apps/details?id=YOUR_ANDROID_APP_ID");
+            Application.OpenURL(GameData.PLAYSTORE_URL);
         }
         else
         {
-            Application.OpenURL("https://itunes.apple.com/us/app/overspin/idYOUR_APPLE_APP_ID?ls=1&mt=8");
+            Application.OpenURL(GameData.APPSTORE_URL);
         }
     }
 
@@ -161,6 +161,6 @@ public class Settings_Popup : BasePopup
     }
 }
 
-public class Settings_Popup_Data
+public class Settings_Popup_Data : PopupData
 {
 }

@@ -7,7 +7,7 @@ public class SfxCoinSequence : MonoBehaviour
     public int currentSource;
     public Coroutine currentCoroutine;
 
-    public void Play(float resetSeqenceAfter)
+    public void Play(float resetSeqenceAfter = 0f)
     {
         if (currentCoroutine != null)
         {

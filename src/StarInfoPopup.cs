@@ -35,6 +35,6 @@ public class StarInfoPopup : BasePopup
     }
 }
 
-public class StarInfo_Popup_Data
+public class StarInfo_Popup_Data : PopupData
 {
 }

@@ -67,7 +67,7 @@ public class UIPanelGamePlay : MView<UIGamePlayManagerType>
         screenBlood[Random.Range(0, screenBlood.Count)].Play("Blood", 0, 0f);
     }
 
-    public void UpdateKeyLabel(int currentAmount, bool added)
+    public void UpdateKeyLabel(int currentAmount, bool added = false)
     {
         if (added)
         {

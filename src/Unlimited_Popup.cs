@@ -120,6 +120,6 @@ public class Unlimited_Popup : BasePopup
     }
 }
 
-public class Unlimited_Popup_Data
+public class Unlimited_Popup_Data : PopupData
 {
 }

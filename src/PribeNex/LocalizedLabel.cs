@@ -21,19 +21,19 @@ namespace PribeNex
 
         private void OnEnable()
         {
-            PribeNex.Language.onLanguageChanged += Refresh;
+            Language.onLanguageChanged += Refresh;
             Refresh();
         }
 
         private void OnDisable()
         {
-            PribeNex.Language.onLanguageChanged -= Refresh;
+            Language.onLanguageChanged -= Refresh;
         }
 
         void Refresh()
         {
             if (!string.IsNullOrEmpty(id))
-                _label.text = PribeNex.Language.Get(id);
+                _label.text = Language.Get(id);
 
             LabelLocalizedData d = data.SingleOrDefault(k => k.language == Language.CurrentLanguage());
 
@@ -49,7 +49,7 @@ namespace PribeNex
 
         private void OnDestroy()
         {
-            PribeNex.Language.onLanguageChanged -= Refresh;
+            Language.onLanguageChanged -= Refresh;
         }
     }
 
