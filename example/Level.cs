@@ -63,7 +63,7 @@ public static class Level
         main.Add<BoxCollider>(b => { b.isTrigger = true; b.size = new Vector3(1.3f, 1.8f, 2f); b.center = new Vector3(0f, 1f, 0f); });
         main.Add<MainTrigger>();
         Particles(player, "Fx_StarLoop");
-        Particles(player, "fxGlow");
+        Particles(player, "fxGlow").gameObject.SetActive(false);
         var ground = Go("GroundTrigger", player, 0f, -0.1f, layer: Layers.Player);
         Box(ground, 0.9f, 0.2f, true);
         var shadow = Go("PlayerShadow", root);
@@ -216,7 +216,7 @@ public static class Level
         debug.Add<DebugTrail>(d => d.colors = new[] { Color.red, Color.green, Color.blue });
 
         Diamonds(diamonds, 3f, 1.5f);
-        Prefabs.Item("Key", CollectableItemType.item_key, FxType.keyCollectedFx).transform.position = new Vector3(16f, 0.5f, 0f);
+        Prefabs.Item("Key", CollectableItemType.item_key, FxType.keyCollectedFx).transform.position = new Vector3(16f, 2.6f, 0f);
         Zone("CameraTrigger", 20f, 1f, "CameraTrigger").Add<CameraTrigger>(c => c.target = new CameraLerpData { yValue = 5f, zValue = -12f, lerpTime = 1f });
         Zone("Dialog", 24f, 1f, "Dialog").Add<InGameDialog>(d => { d.dialog = new List<string> { "_DIALOG_01", "_DIALOG_02" }; d.localized = true; });
 

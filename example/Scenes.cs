@@ -66,7 +66,7 @@ public static class Scenes
         scrollbar.onValueChanged.AddListener(v => handler.UpdateHandletPosition());
 
         var sky = Go("Sky", canvas);
-        for (int i = 0; i < 3; i++) Go("Bolt " + i, sky, active: false).Add<Fx_Bolt>();
+        for (int i = 0; i < 3; i++) Anim(Go("Bolt " + i, sky, active: false), "Flash 0.3 Disable", play: "Flash").gameObject.Add<Fx_Bolt>();
         var skyController = sky.Add<Fx_SkyController>(s => s.cloudLayout = Anim(Go("Clouds", sky)));
         Anim(sky, "0 0.4 SpawnBolt, 1 0.4 SpawnBolt, 2 0.4 SpawnBolt");
         var lightings = Go("SkyLightings", sky);

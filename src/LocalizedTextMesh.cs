@@ -9,6 +9,17 @@ public class LocalizedTextMesh : MonoBehaviour
 	public void Awake()
 	{
 		LocalizeTextMesh(keyValue);
+		Language.onLanguageChanged += Refresh;
+	}
+
+	private void OnDestroy()
+	{
+		Language.onLanguageChanged -= Refresh;
+	}
+
+	private void Refresh()
+	{
+		LocalizeTextMesh(keyValue);
 	}
 
 	public void LocalizeTextMesh(string keyValue)

@@ -71,6 +71,7 @@ public class MTimer : MSingleton<MTimer>
 	            if (currentTimeToWait > 0)
 	            {
 					currentLives = Mathf.FloorToInt((((_timeToGetAllLives - currentTimeToWait) * 5 / _timeToGetAllLives)));
+					OnNewLiveArrived(currentLives, MAX_LIVES);
 		            InvokeRepeating("LiveTimer", 1f, 1f);
 	            }
 	            else

@@ -24,6 +24,9 @@ public sealed class Game
         PlayerPrefs.path = this.prefs;
         // A restart starts without the language loaded, as a new process does.
         typeof(Language).GetField("_texts", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        // ... and without a store controller, which would still answer the earlier game's IapManager.
+        foreach (var field in new[] { "m_StoreController", "m_StoreExtensionProvider" })
+            typeof(IapManager).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         before?.Invoke(this);
         Host.Start(platform, this.prefs, memory);
     }

@@ -67,7 +67,7 @@ namespace EnhancedUI.EnhancedScroller
                     {
                         if (cell.transform.parent != transform)
                             cell.transform.SetParent(transform);
-                        cell.gameObject.name = PrefabName(cell) + "_" + i;
+                        cell.gameObject.name += "_" + i;
                     }
                     _cells.Add(cell);
                     _offsets.Add(offset);
@@ -100,14 +100,6 @@ namespace EnhancedUI.EnhancedScroller
                 position += Delegate.GetCellViewSize(this, cellViewIndex);
 
             return position;
-        }
-
-        // The name of the prefab a cell view was made from (a copy's name may end in "(Clone)").
-        private static string PrefabName(EnhancedScrollerCellView cell)
-        {
-            const string clone = "(Clone)";
-            string name = cell.gameObject.name;
-            return name.EndsWith(clone, StringComparison.Ordinal) ? name.Substring(0, name.Length - clone.Length) : name;
         }
 
         private float MaxScrollPosition()

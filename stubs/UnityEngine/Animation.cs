@@ -33,6 +33,13 @@ namespace UnityEngine
         [NonSerialized] internal string current;
         [NonSerialized] internal float clipTime;
 
+        /// <summary>An object switched off starts over from its default state when it comes back.</summary>
+        internal void Rewind()
+        {
+            entered = false;
+            current = null;
+        }
+
         internal void Begin(string clip, float normalizedTime)
         {
             clips.TryGetValue(clip, out var data);

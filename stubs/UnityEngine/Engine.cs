@@ -173,7 +173,10 @@ namespace UnityEngine
             {
                 if (now && g.activeInHierarchy) Wake(g);
                 else if (!now)
+                {
                     foreach (var m in g.components.OfType<MonoBehaviour>().ToArray()) Sleep(m);
+                    foreach (var p in g.components.OfType<ClipPlayer>()) p.Rewind();
+                }
             }
         }
 
