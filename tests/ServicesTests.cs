@@ -30,7 +30,6 @@ public class ServicesTests
         return Engine.LiveObjects.Last(g => g.activeInHierarchy && g.GetComponent<Tooltip>() != null).GetComponent<Tooltip>().label.text;
     }
 
-    /// <summary>A new process starts without a store controller.</summary>
     static int Seconds(string clock)
     {
         var parts = clock.Split(':');
