@@ -20,6 +20,7 @@ public sealed class Game
     public Game(RuntimePlatform platform = RuntimePlatform.Android, string prefs = null, int memory = 2048, Action<Game> before = null)
     {
         this.prefs = prefs ?? Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
+        AppDomain.CurrentDomain.ProcessExit += (sender, e) => File.Delete(this.prefs);
         Engine.Out = output;
         PlayerPrefs.path = this.prefs;
         // A restart starts without the language loaded, as a new process does.

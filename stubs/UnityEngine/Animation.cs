@@ -75,8 +75,6 @@ namespace UnityEngine
     public class Animator : ClipPlayer
     {
         public AnimatorUpdateMode updateMode;
-        [NonSerialized] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        [NonSerialized] readonly HashSet<string> triggers = new HashSet<string>();
 
         public bool isInitialized { get { return gameObject.activeInHierarchy; } }
 
@@ -86,20 +84,17 @@ namespace UnityEngine
 
         public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { Begin(stateName, normalizedTime); }
 
+        /// <summary>A trigger starts the clip of its name; one with no clip changes nothing.</summary>
         public void SetTrigger(string name)
         {
             if (clips.ContainsKey(name)) Begin(name, 0f);
-            else triggers.Add(name);
         }
 
-        public void ResetTrigger(string name) { triggers.Remove(name); }
-
-        public bool GetBool(string name) { return bools.TryGetValue(name, out var v) && v; }
+        public void ResetTrigger(string name) { }
 
         /// <summary>Starts clip "name=value" (e.g. "Idle=False") when nothing else plays.</summary>
         public void SetBool(string name, bool value)
         {
-            bools[name] = value;
             string clip = name + "=" + value;
             if (current != null && current.StartsWith(name + "=") && current != clip) current = null;
             if (current == null && clips.ContainsKey(clip)) Begin(clip, 0f);

@@ -112,15 +112,8 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name;
-    }
-
     public static class SceneManager
     {
         public static void LoadScene(string sceneName) { Engine.LoadScene(sceneName); }
-
-        public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveScene }; }
     }
 }

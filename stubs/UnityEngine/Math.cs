@@ -179,7 +179,6 @@ namespace UnityEngine
         public static Color blue { get { return new Color(0f, 0f, 1f); } }
         public static Color yellow { get { return new Color(1f, 0.92f, 0.016f); } }
         public static Color white { get { return new Color(1f, 1f, 1f); } }
-        public static Color black { get { return new Color(0f, 0f, 0f); } }
 
         public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
     }

@@ -167,8 +167,6 @@ namespace UnityEngine
                 Engine.EnabledChanged(this);
             }
         }
-
-        public bool isActiveAndEnabled { get { return _enabled && gameObject.activeInHierarchy; } }
     }
 
     public class YieldInstruction { }

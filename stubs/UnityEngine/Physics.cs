@@ -88,8 +88,6 @@ namespace UnityEngine
             ignored[layer1, layer2] = ignored[layer2, layer1] = ignore;
         }
 
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return ignored[layer1, layer2]; }
-
         internal static void Reset()
         {
             Array.Clear(ignored, 0, ignored.Length);

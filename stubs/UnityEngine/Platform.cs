@@ -17,7 +17,6 @@ namespace UnityEngine
         public static float realtimeSinceStartup { get; private set; }
         public static float smoothDeltaTime { get { return deltaTime; } }
         public static float fixedDeltaTime = 0.02f;
-        public static int frameCount { get; private set; }
 
         internal static void Advance(float frameTime)
         {
@@ -25,14 +24,12 @@ namespace UnityEngine
             deltaTime = frameTime * timeScale;
             time += deltaTime;
             realtimeSinceStartup += frameTime;
-            frameCount++;
         }
 
         internal static void Reset()
         {
             timeScale = 1f;
             deltaTime = unscaledDeltaTime = time = realtimeSinceStartup = 0f;
-            frameCount = 0;
         }
     }
 

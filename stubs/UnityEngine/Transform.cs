@@ -71,8 +71,6 @@ namespace UnityEngine
 
         public Quaternion rotation { get { return Quaternion.Euler(eulerAngles); } set { eulerAngles = value.eulerAngles; } }
 
-        public Quaternion localRotation { get { return Quaternion.Euler(_localEulerAngles); } set { _localEulerAngles = value.eulerAngles; } }
-
         public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
