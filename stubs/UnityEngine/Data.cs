@@ -44,18 +44,21 @@ namespace UnityEngine
 
         public static string GetString(string key, string defaultValue = "") { return Data.strings.TryGetValue(key, out var v) ? v : defaultValue; }
 
-        public static void SetInt(string key, int value) { DeleteKey(key); Data.ints[key] = value; Save(); }
+        public static void SetInt(string key, int value) { Remove(key); Data.ints[key] = value; Save(); }
 
-        public static void SetFloat(string key, float value) { DeleteKey(key); Data.floats[key] = value; Save(); }
+        public static void SetFloat(string key, float value) { Remove(key); Data.floats[key] = value; Save(); }
 
-        public static void SetString(string key, string value) { DeleteKey(key); Data.strings[key] = value; Save(); }
+        public static void SetString(string key, string value) { Remove(key); Data.strings[key] = value; Save(); }
 
         public static bool HasKey(string key) { return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key); }
 
         public static void DeleteKey(string key)
         {
-            if (Data.ints.Remove(key) | Data.floats.Remove(key) | Data.strings.Remove(key)) Save();
+            if (Remove(key)) Save();
         }
+
+        /// <summary>A key holds one value of one type; a new value of another type replaces it.</summary>
+        static bool Remove(string key) { return Data.ints.Remove(key) | Data.floats.Remove(key) | Data.strings.Remove(key); }
 
         public static void Save()
         {

@@ -92,11 +92,7 @@ namespace UnityEngine
             RunInvokes();
             RunRoutines(false);
             foreach (var go in LiveObjects)
-                foreach (var c in go.components.ToArray())
-                {
-                    if (c is Animator a) a.Advance();
-                    else if (c is Animation an) an.Advance();
-                }
+                foreach (var clips in go.components.OfType<ClipPlayer>().ToArray()) clips.Advance();
             Broadcast("LateUpdate", null, true);
             RunRoutines(true);
 
@@ -201,12 +197,15 @@ namespace UnityEngine
         static void StartPass()
         {
             foreach (var go in LiveObjects)
-                foreach (var m in go.components.OfType<MonoBehaviour>().ToArray())
-                    if (m.isOn && !m.started)
-                    {
-                        m.started = true;
-                        Call(m, "Start");
-                    }
+                foreach (var m in go.components.OfType<MonoBehaviour>().ToArray()) StartIfNeeded(m);
+        }
+
+        /// <summary>Start runs once, before the behaviour's first update.</summary>
+        static void StartIfNeeded(MonoBehaviour m)
+        {
+            if (!m.isOn || m.started) return;
+            m.started = true;
+            Call(m, "Start");
         }
 
         /// <summary>Sends a message to every live behaviour (only those enabled and started when onlyRunning).</summary>
@@ -216,11 +215,7 @@ namespace UnityEngine
                 foreach (var m in go.components.OfType<MonoBehaviour>().ToArray())
                 {
                     if (m.destroyed || (onlyRunning && !m.isOn) || (!onlyRunning && !m.awoken)) continue;
-                    if (onlyRunning && !m.started)
-                    {
-                        m.started = true;
-                        Call(m, "Start");
-                    }
+                    if (onlyRunning) StartIfNeeded(m);
                     Call(m, message, value);
                 }
         }

@@ -101,11 +101,12 @@ namespace UnityEngine
                 .SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled);
         }
 
-        static bool Overlap(Vector3 aMin, Vector3 aMax, Collider b)
+        /// <summary>The boxes overlap by more than skin; a negative skin also takes boxes that nearly touch.</summary>
+        static bool Overlap(Vector3 aMin, Vector3 aMax, Collider b, float skin = Skin)
         {
             Vector3 bMin = b.Min, bMax = b.Max;
-            return aMin.x < bMax.x - Skin && aMax.x > bMin.x + Skin && aMin.y < bMax.y - Skin && aMax.y > bMin.y + Skin
-                && aMin.z < bMax.z - Skin && aMax.z > bMin.z + Skin;
+            return aMin.x < bMax.x - skin && aMax.x > bMin.x + skin && aMin.y < bMax.y - skin && aMax.y > bMin.y + skin
+                && aMin.z < bMax.z - skin && aMax.z > bMin.z + skin;
         }
 
         /// <summary>One of the two objects is the other or lies under it, as a body and its own parts do.</summary>
@@ -118,7 +119,7 @@ namespace UnityEngine
 
         static bool Blocks(Collider mover, Collider other)
         {
-            return !other.isTrigger && other != mover && !Related(mover, other) && !ignored[mover.gameObject.layer, other.gameObject.layer];
+            return !other.isTrigger && !Related(mover, other) && !ignored[mover.gameObject.layer, other.gameObject.layer];
         }
 
         /// <summary>Moves the collider's object axis by axis, stopping it on solid colliders.</summary>
@@ -156,7 +157,7 @@ namespace UnityEngine
                 var flags = Sweep(own, body.velocity * Time.fixedDeltaTime, hits);
                 if ((flags & (CollisionFlags.Below | CollisionFlags.Above)) != 0) body.velocity = new Vector3(body.velocity.x, 0f, body.velocity.z);
                 if ((flags & CollisionFlags.Sides) != 0) body.velocity = new Vector3(0f, body.velocity.y, 0f);
-                foreach (var s in touching.Where(p => p.Item1 == own && !hits.Contains(p.Item2) && !Near(own, p.Item2)).ToArray()) touching.Remove(s);
+                foreach (var s in touching.Where(p => p.Item1 == own && !hits.Contains(p.Item2) && !Overlap(own.Min, own.Max, p.Item2, -0.01f)).ToArray()) touching.Remove(s);
                 foreach (var hit in hits.Distinct())
                     if (touching.Add((own, hit)))
                     {
@@ -177,13 +178,6 @@ namespace UnityEngine
             foreach (var pair in now) Report(pair, contacts.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter");
             foreach (var pair in contacts.Where(p => !now.Contains(p)).ToArray()) Report(pair, "OnTriggerExit");
             contacts = now;
-        }
-
-        static bool Near(Collider a, Collider b)
-        {
-            Vector3 aMin = a.Min, aMax = a.Max, bMin = b.Min, bMax = b.Max;
-            const float e = 0.01f;
-            return aMin.x <= bMax.x + e && aMax.x >= bMin.x - e && aMin.y <= bMax.y + e && aMax.y >= bMin.y - e && aMin.z <= bMax.z + e && aMax.z >= bMin.z - e;
         }
 
         static void Report((Collider, Collider) pair, string message)
