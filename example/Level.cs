@@ -24,6 +24,9 @@ public static class Level
         Physics.IgnoreLayerCollision(Layers.Player, Layers.Player);
         Physics.IgnoreLayerCollision(Layers.Projectile, Layers.Enemy);
         Physics.IgnoreLayerCollision(Layers.Projectile, Layers.Projectile);
+        // The player's MainTrigger has a layer of its own, so a flower's shot meets the body alone.
+        Physics.IgnoreLayerCollision(Layers.PlayerTrigger, Layers.Player);
+        Physics.IgnoreLayerCollision(Layers.PlayerTrigger, Layers.Projectile);
     }
 
     public static void Create(Scenario scenario)
@@ -59,7 +62,7 @@ public static class Level
         Go("SJ010", avatar).Add<Renderer>(r => r.enabled = false);
         Go("TrailA", Go("Trails", avatar));
         Go("headPoint", Go("ImportandPoints", player), 0f, 2.1f);
-        var main = Go("MainTrigger", player, layer: Layers.Player);
+        var main = Go("MainTrigger", player, layer: Layers.PlayerTrigger);
         main.Add<BoxCollider>(b => { b.isTrigger = true; b.size = new Vector3(1.3f, 1.8f, 2f); b.center = new Vector3(0f, 1f, 0f); });
         main.Add<MainTrigger>();
         Particles(player, "Fx_StarLoop");
@@ -218,7 +221,7 @@ public static class Level
         Diamonds(diamonds, 3f, 1.5f);
         Prefabs.Item("Key", CollectableItemType.item_key, FxType.keyCollectedFx).transform.position = new Vector3(16f, 2.6f, 0f);
         Zone("CameraTrigger", 20f, 1f, "CameraTrigger").Add<CameraTrigger>(c => c.target = new CameraLerpData { yValue = 5f, zValue = -12f, lerpTime = 1f });
-        Zone("Dialog", 24f, 1f, "Dialog").Add<InGameDialog>(d => { d.dialog = new List<string> { "_DIALOG_01", "_DIALOG_02" }; d.localized = true; });
+        Zone("Dialog", 24f, 1f, "Dialog").Add<InGameDialog>(d => { d.dialog = new List<string> { "_DIALOG_01", "_DIALOG_02", string.Empty }; d.localized = true; });
 
         var mushroom = Go("Mushroom", null, 33f, 0f, "Mushroom", Layers.Ground);
         Box(mushroom, 2.5f, 0.8f);

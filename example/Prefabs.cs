@@ -216,5 +216,5 @@ public static class Prefabs
 
 public static class Layers
 {
-    public const int Ground = 8, Player = 9, Enemy = 10, Zone = 11, Projectile = 12, Item = 13;
+    public const int Ground = 8, Player = 9, Enemy = 10, Zone = 11, Projectile = 12, Item = 13, PlayerTrigger = 14;
 }

@@ -80,6 +80,9 @@ public class FeelTests
         Assert.Equal(x, X("Player"));
 
         game.Do("wait 1");
+        Assert.Equal(Language.Get("_DIALOG_02"), game.Text("Main"));
+        Assert.Equal(0f, Time.timeScale);
+        game.Do("click Dialog_Popup OnClick", "wait 1");
         Assert.Equal(1f, Time.timeScale);
         Assert.Empty(game.Popups());
         Assert.NotNull(Host.Find("UIPanelGamePlay"));

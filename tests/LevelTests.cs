@@ -36,7 +36,7 @@ public class LevelTests
         return output.ToString();
     }
 
-    /// <summary>Host commands, plus "to X" (run until the player passes x) and "dialog" (tap the dialog once its line shows).</summary>
+    /// <summary>Host commands, plus "to X" (run until the player passes x) and "dialog" (tap each of the dialog's lines once it shows).</summary>
     internal static string Play(Game game, params string[] steps)
     {
         var output = new StringBuilder();
@@ -50,7 +50,7 @@ public class LevelTests
             else if (step == "dialog")
             {
                 output.Append(Until(game, () => Host.Find("Dialog_Popup") != null));
-                output.Append(game.Do("wait 0.5", "click Dialog_Popup OnClick"));
+                output.Append(game.Do("wait 0.5", "click Dialog_Popup OnClick", "wait 0.5", "click Dialog_Popup OnClick"));
                 output.Append(Until(game, () => Host.Find("UIPanelGamePlay") != null));
             }
             else output.Append(game.Do(step));
@@ -136,7 +136,11 @@ public class LevelTests
             game.Do(Pos.x > 59f && Move.xDirection > 0 ? "swipe left" : Pos.x < 57.5f && Move.xDirection < 0 ? "swipe right" : "wait 0.02");
         Assert.NotNull(Host.Find("EnemyFlowerProjectile"));
         if (Move.xDirection < 0) game.Do("swipe right");
-        var shot = Play(game, "wait 1.5");
+        // Turning away as the shot comes: the player runs off slower than the shot, which meets the
+        // wider MainTrigger steps before the body.
+        var projectile = Host.Find("EnemyFlowerProjectile").transform;
+        Until(game, () => projectile.position.x - Pos.x < 1.1f);
+        var shot = Play(game, "swipe left", "wait 1.5");
         Assert.DoesNotContain("[audio] Bite", shot);
         Assert.Equal(new[] { "GameOver_Popup" }, game.Popups());
     }
