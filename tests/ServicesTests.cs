@@ -114,7 +114,9 @@ public class ServicesTests
         SceneManager.LoadScene("Menu");
         Assert.DoesNotContain("[ad]", game.Do("wait 2"));
         Assert.DoesNotContain("[ad]", BackFrom(game, 1));
+        game.Do("click MuteText");
         Assert.Contains("[ad] chartboost interstitial", BackFrom(game, 2));
+        Assert.True(AudioListener.pause);
         Assert.DoesNotContain("[ad]", BackFrom(game, 4));
         Assert.Equal(1, PlayerPrefs.GetInt("localRuns"));
 
@@ -122,6 +124,7 @@ public class ServicesTests
         game.Do("click EnergyButton", "wait 1");
         Assert.NotNull(Host.Find("WatchAd"));
         Assert.Contains("[ad] chartboost rewarded", game.Do("click NoEnergy_Popup OnButtonWatchAd", "wait 1"));
+        Assert.True(AudioListener.pause);
         Assert.Equal("5/5", game.Text("EnergyAmount"));
 
         EncryptedPlayerPrefs.SetInt("PRO", 1);

@@ -86,7 +86,7 @@ namespace PribeNex
 
         private void OnInterstitialClosed(bool succes)
         {
-            AudioListener.pause = false;
+            SoundManager.Instance.RefreshMuteStatusAfterAds();
             if (succes)
                 Chartboost.cacheInterstitial(CBLocation.Default);
             _onInterstitialClosed?.Invoke(succes);
@@ -139,7 +139,7 @@ namespace PribeNex
 
         private void OnRewardedVideoClosed(bool succes)
         {
-            AudioListener.pause = false;
+            SoundManager.Instance.RefreshMuteStatusAfterAds();
             Chartboost.cacheRewardedVideo(CBLocation.Default);
             _onRewardedVideoClosed?.Invoke(succes);
             _onRewardedVideoClosed = null;
