@@ -36,6 +36,7 @@ public class GameOver_Popup : BasePopup
 	public override void HidePopup(Action finaly)
 	{
 		MSingleton<SoundManager>.Instance.PlaySingleSfx(Sfx_Single.PopupHide);
+		isHiding = true;
 		base.HidePopup(finaly);
 	}
 }

@@ -9,15 +9,19 @@ public class GlobalEvents : MonoBehaviour
 
     public static void Initialize()
     {
-        OnGameStateChanged += o => { };
-        OnTutorialStep += o => { };
-        OnEnemyKilled += () => { };
+        OnGameStateChanged += Ignore;
+        OnTutorialStep += Ignore;
+        OnEnemyKilled += Ignore;
     }
 
     public static void Destroy()
     {
-        OnGameStateChanged -= o => { };
-        OnTutorialStep -= o => { };
-        OnEnemyKilled -= () => { };
+        OnGameStateChanged -= Ignore;
+        OnTutorialStep -= Ignore;
+        OnEnemyKilled -= Ignore;
     }
+
+    static void Ignore<T>(T o) { }
+
+    static void Ignore() { }
 }

@@ -20,11 +20,11 @@ public class HUDFPS : MonoBehaviour
 
     void Update()
     {
-        timeleft -= Time.deltaTime;
+        timeleft -= Time.unscaledDeltaTime;
         // Each frame adds its own rate scaled by timeScale, so the shown value is the mean of
         // per-frame rates and reads 0 while timeScale is 0. For example, frames of 0.02 s and 0.04
         // s add 50 and 25, which averages to 37.5.
-        accum += Time.timeScale / Time.deltaTime;
+        accum += Time.timeScale / Time.unscaledDeltaTime;
         ++frames;
 
         // Interval ended - update GUI text and start new interval

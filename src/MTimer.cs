@@ -211,6 +211,7 @@ public class MTimer : MSingleton<MTimer>
 		if (_isPaused && !pauseStatus)
 		{
 			_isPaused = false;
+			NotificationManager.CancelAllLocalNotiffications();
 			LoadSnapshoot();
 		}
 		else if (pauseStatus)

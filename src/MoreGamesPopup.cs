@@ -45,6 +45,7 @@ public class MoreGamesPopup : BasePopup
 	public override void HidePopup(Action finaly)
 	{
 		MSingleton<SoundManager>.Instance.PlaySingleSfx(Sfx_Single.PopupHide);
+		isHiding = true;
 		base.HidePopup(finaly);
 	}
 }

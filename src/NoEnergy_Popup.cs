@@ -46,6 +46,7 @@ public class NoEnergy_Popup : BasePopup
 	{
 		MSingleton<SoundManager>.Instance.PlaySingleSfx(Sfx_Single.PopupHide);
 		MSingleton<MTimer>.Instance.onTimerUpdated -= OnTimerUpdated;
+		isHiding = true;
 		base.HidePopup(finaly);
 	}
 

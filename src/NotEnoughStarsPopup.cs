@@ -33,6 +33,7 @@ public class NotEnoughStarsPopup : BasePopup
 	public override void HidePopup(Action finaly)
 	{
 		MSingleton<SoundManager>.Instance.PlaySingleSfx(Sfx_Single.PopupHide);
+		isHiding = true;
 		base.HidePopup(finaly);
 	}
 }

@@ -35,6 +35,7 @@ public class QuitGame_Popup : BasePopup
 	public override void HidePopup(Action finaly)
 	{
 		MSingleton<SoundManager>.Instance.PlaySingleSfx(Sfx_Single.PopupHide);
+		isHiding = true;
 		base.HidePopup(finaly);
 	}
 }

@@ -47,6 +47,7 @@ public class RateUs_Popup : BasePopup
 	public override void HidePopup(Action finaly)
 	{
 		MSingleton<SoundManager>.Instance.PlaySingleSfx(Sfx_Single.PopupHide);
+		isHiding = true;
 		base.HidePopup(finaly);
 	}
 }

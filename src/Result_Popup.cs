@@ -159,6 +159,7 @@ public class Result_Popup : BasePopup
     public override void HidePopup(System.Action finaly)
     {
         MSingleton<SoundManager>.Instance.PlaySingleSfx(Sfx_Single.PopupHide);
+        isHiding = true;
         base.HidePopup(finaly);
     }
 }

@@ -143,9 +143,8 @@ public class SesionManager : MonoBehaviour
                 if (_currentScenario != null && _currentScenario.timeLimit > 0)
                 {
                     CancelInvoke("UpdateGameTimer");
-                    // A delay of 0 makes the first tick fire on resume itself, unlike the
-                    // one-second delay used at Init.
-                    InvokeRepeating("UpdateGameTimer", 0, 1);
+                    // As at Init, the first tick comes one second after resume.
+                    InvokeRepeating("UpdateGameTimer", 1, 1);
                 }
                 break;
 
@@ -210,7 +209,9 @@ public class SesionManager : MonoBehaviour
         {
             CancelInvoke("UpdateGameTimer");
             // This time-out path does not raise GameState.GameOver, so it sends no gameOver
-            // analytics event, does not stop the ambient sound and does not disable input.
+            // analytics event and does not stop the ambient sound. Input is disabled, so Escape
+            // cannot pause the ended game.
+            SwipeDetector.inputEnabled = false;
             Time.timeScale = 0;
             PopupManager.Instance.CreatePopup<GameOver_Popup_Data>(PopupType.GameOver, new GameOver_Popup_Data(LoadMainMaenuWithFade));
         }

@@ -157,6 +157,7 @@ public class Settings_Popup : BasePopup
     public override void HidePopup(System.Action finaly)
     {
         MSingleton<SoundManager>.Instance.PlaySingleSfx(Sfx_Single.PopupHide);
+        isHiding = true;
         base.HidePopup(finaly);
     }
 }

@@ -31,6 +31,7 @@ public class StarInfoPopup : BasePopup
     public override void HidePopup(System.Action finaly)
     {
         MSingleton<SoundManager>.Instance.PlaySingleSfx(Sfx_Single.PopupHide);
+        isHiding = true;
         base.HidePopup(finaly);
     }
 }

@@ -527,6 +527,10 @@ public sealed class StateMovement : PlayerFsmState
         {
             distanceToGround = Vector3.Distance(transform.position, hit.point);
         }
+        else
+        {
+            distanceToGround = Mathf.Infinity;
+        }
 
         _currentVelocity = _controller.velocity.magnitude;
         if (_currentVelocity > 0.1f && distanceToGround < 0.2f)

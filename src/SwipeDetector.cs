@@ -3,7 +3,7 @@
  * inputEnabled flag and subscribes to the Lean Touch events, and OnDestroy removes the same
  * handlers. Each swipe is sorted by its stronger axis into left, right, up or down. It then goes
  * to the matching onSwipe delegate unless input is disabled, that direction is locked, or time is
- * stopped outside the tutorial. Taps go straight to onTap.
+ * stopped outside the tutorial. Taps go to onTap unless taps are locked.
  */
 using System;
 using System.Collections.Generic;
@@ -164,7 +164,10 @@ public class SwipeDetector : MSingleton<SwipeDetector>
 
     private void OnTap(LeanFinger finger)
     {
-        onTap();
+        if (!lockTap)
+        {
+            onTap();
+        }
     }
     #endregion
 }

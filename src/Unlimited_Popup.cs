@@ -99,6 +99,7 @@ public class Unlimited_Popup : BasePopup
     public override void HidePopup(System.Action finaly)
     {
         MSingleton<SoundManager>.Instance.PlaySingleSfx(Sfx_Single.PopupHide);
+        isHiding = true;
         base.HidePopup(finaly);
     }
 

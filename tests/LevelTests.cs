@@ -105,6 +105,12 @@ public class LevelTests
         game.Do("swipe right", "wait 0.2");
         Assert.True(Move.isAttacking);
         Assert.True(Pos.x - x > run * 1.4f, "attack run " + (Pos.x - x) + " vs " + run);
+
+        game = Level1();
+        Play(game, "to 1");
+        Host.Find("Ground").SetActive(false);
+        game.Do("wait 0.3");
+        Assert.True(Pos.y < -2f, "no ground below: falls, y " + Pos.y);
     }
 
     [Fact]
@@ -242,7 +248,9 @@ public class LevelTests
         Assert.Equal("0", game.Text("TimeLabel"));
         Assert.Equal(new[] { "GameOver_Popup" }, game.Popups());
         Assert.Equal(0f, Time.timeScale);
-        game.Do("click GameOver_Popup OnButtonClose", "wait 2");
+        game.Do("key Escape", "wait 0.5");
+        Assert.Empty(game.Popups());
+        game.Do("wait 1.5");
         Assert.Equal("Menu", Engine.ActiveScene);
 
         game = Level1();

@@ -58,6 +58,7 @@ namespace MUI
             if (_currentView == newView)
                 return;
 
+            StopCoroutine("SwitchPanelOverTime");
             StartCoroutine("SwitchPanelOverTime", newView);
         }
 

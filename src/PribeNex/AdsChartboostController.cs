@@ -135,6 +135,7 @@ namespace PribeNex
         private void DidDismissRewardedVideo(CBLocation obj)
         {
             Debug.LogError("DidDismissRewardedVideo");
+            OnRewardedVideoClosed(false);
         }
 
         private void OnRewardedVideoClosed(bool succes)

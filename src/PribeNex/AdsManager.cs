@@ -48,7 +48,7 @@ namespace PribeNex
             if (providerObj != null && providerObj.HasRewardedVdo())
             {
                 providerObj.ShowRewardedVideo(callback);
-                SetProviderPriority_RewardedVdo();
+                SetProviderPriority_RewardedVdo(providerObj);
             }
             else
             {
@@ -62,20 +62,19 @@ namespace PribeNex
                 if (provider.HasRewardedVdo())
                 {
                     provider.ShowRewardedVideo(callback);
-                    SetProviderPriority_RewardedVdo();
+                    SetProviderPriority_RewardedVdo(provider);
                     return;
                 }
 
             callback(false);
         }
 
-        private void SetProviderPriority_RewardedVdo()
+        private void SetProviderPriority_RewardedVdo(IAdProvider recentPlayedProvider)
         {
             if (!addBalancer)
                 return;
 
-            var recentPlayedProvider = _providersRewardedVdo[0];
-            _providersRewardedVdo.RemoveAt(0);
+            _providersRewardedVdo.Remove(recentPlayedProvider);
             _providersRewardedVdo.Add(recentPlayedProvider);
         }
 
@@ -89,8 +88,10 @@ namespace PribeNex
 
             _destroyWaitingScreen?.Invoke();
 
+            var shown = false;
             if (totalRuns >= 0 && localRuns >= 2 && HasInterstitial())
             {
+                shown = true;
                 totalRuns = 0;
                 localRuns = 0;
                 _destroyWaitingScreen = PopupManager.Instance.CreateWaitingPopup(waitingScreenText, true);
@@ -100,7 +101,7 @@ namespace PribeNex
             PlayerPrefs.SetInt("localRuns", localRuns);
             PlayerPrefs.SetInt("totalRuns", totalRuns);
 
-            return false;
+            return shown;
         }
 
         private void OnAdDone(bool success)
@@ -120,20 +121,19 @@ namespace PribeNex
                 if (provider.HasInterstitial())
                 {
                     provider.ShowInterstitial(callback);
-                    SetProviderPriority_Interstitial();
+                    SetProviderPriority_Interstitial(provider);
                     return;
                 }
 
             callback(false);
         }
 
-        private void SetProviderPriority_Interstitial()
+        private void SetProviderPriority_Interstitial(IAdProvider recentPlayedProvider)
         {
             if (!addBalancer)
                 return;
 
-            var recentPlayedProvider = _providersInterstitial[0];
-            _providersInterstitial.RemoveAt(0);
+            _providersInterstitial.Remove(recentPlayedProvider);
             _providersInterstitial.Add(recentPlayedProvider);
         }
     }

@@ -32,7 +32,7 @@ namespace PribeNex
         private void HandleShowResult(ShowResult result)
         {
             var success = false;
-            if (result == ShowResult.Finished || result == ShowResult.Skipped) success = true;
+            if (result == ShowResult.Finished) success = true;
 
             _onRewardedVideoClosed(success);
         }
