@@ -10,20 +10,20 @@ public class MTimer : MSingleton<MTimer>
 	public const int MAX_LIVES = 5;
 	public const int TIME_TO_GET_LIVE = 20 * 60;
 
-    public int currentLives = 5;
+    public int currentLives = MAX_LIVES;
 
     public int currentTimeToWait;
 
     private int _timeToGetAllLives;
 
 	private bool _isPaused;
-    private int maxTimeToWait = 20*60*5;
+    private int maxTimeToWait = TIME_TO_GET_LIVE * MAX_LIVES;
 
 
     public void Initialize()
 	{
 		NotificationManager.CancelAllLocalNotiffications();
-		_timeToGetAllLives = 20 * 60 * 5;
+		_timeToGetAllLives = TIME_TO_GET_LIVE * MAX_LIVES;
 		LoadSnapshoot();
 	}
 
@@ -53,7 +53,7 @@ public class MTimer : MSingleton<MTimer>
             if (currentTimer == 0)
             {
 	            currentTimeToWait = 0;
-	            currentLives = 5;
+	            currentLives = MAX_LIVES;
 	            OnTimerUpdated(0, currentLives);
 	            OnNewLiveArrived(currentLives, MAX_LIVES);
             }
@@ -70,14 +70,14 @@ public class MTimer : MSingleton<MTimer>
 
 	            if (currentTimeToWait > 0)
 	            {
-					currentLives = Mathf.FloorToInt((((_timeToGetAllLives - currentTimeToWait) * 5 / _timeToGetAllLives)));
+					currentLives = Mathf.FloorToInt((((_timeToGetAllLives - currentTimeToWait) * MAX_LIVES / _timeToGetAllLives)));
 					OnNewLiveArrived(currentLives, MAX_LIVES);
 		            InvokeRepeating("LiveTimer", 1f, 1f);
 	            }
 	            else
 	            {
 		            currentTimeToWait = 0;
-		            currentLives = 5;
+		            currentLives = MAX_LIVES;
 					OnTimerUpdated(0, currentLives);
 					OnNewLiveArrived(currentLives, MAX_LIVES);
 		            
@@ -88,7 +88,7 @@ public class MTimer : MSingleton<MTimer>
         else
         {
             currentTimeToWait = 0;
-            currentLives = 5;
+            currentLives = MAX_LIVES;
 	        OnTimerUpdated(0, currentLives);
 	        OnNewLiveArrived(currentLives, MAX_LIVES);
         }
@@ -155,7 +155,7 @@ public class MTimer : MSingleton<MTimer>
 		}
 		else
 		{
-			currentLives = Mathf.FloorToInt((((_timeToGetAllLives - currentTimeToWait) * 5 / _timeToGetAllLives)));
+			currentLives = Mathf.FloorToInt((((_timeToGetAllLives - currentTimeToWait) * MAX_LIVES / _timeToGetAllLives)));
         }
 
 		OnTimerUpdated(currentTimeToWait, currentLives);

@@ -120,7 +120,7 @@ public class UIPanelGamePlay : MView<UIGamePlayManagerType>
 
     private void OnKeyIconDestroyed(int currentKeyAmount)
     {
-        colectableIconAnimations[1].Play("collected", 0, 0f);
+        colectableIconAnimations[(int)UiIconFxType.Key].Play("collected", 0, 0f);
         keyCounter.text = currentKeyAmount.ToString();
     }
 }

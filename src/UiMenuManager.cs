@@ -28,8 +28,8 @@ public class UiMenuManager : MUI.MController<UiMenuManagerType> {
 		starLabel.text = MSingleton<ProgressionManager>.Instance.totalStars.ToString();
 		// The timer text stays blank until the first onTimerUpdated event arrives.
 		energTimer.text = string.Empty;
-		// The maximum of 5 is fixed here and in OnLiveArrived, so 3 lives shows "3/5".
-		energyAmount.text = MSingleton<MTimer>.Instance.currentLives + "/" + 5;
+		// The maximum is MTimer.MAX_LIVES, here and in OnLiveArrived, so 3 lives shows "3/5".
+		energyAmount.text = MSingleton<MTimer>.Instance.currentLives + "/" + MTimer.MAX_LIVES;
 
 		// These handlers reference this object's labels, so OnDestroy must remove them.
 		MSingleton<MTimer>.Instance.onLiveAdded += OnLiveArrived;
@@ -60,7 +60,7 @@ public class UiMenuManager : MUI.MController<UiMenuManagerType> {
 	}
 
 	void OnLiveArrived(int currentLives) {
-		energyAmount.text = currentLives + "/" + 5;
+		energyAmount.text = currentLives + "/" + MTimer.MAX_LIVES;
 	}
 
 	public override void SwitchPanel (UiMenuManagerType panelToOpen) {
@@ -81,7 +81,7 @@ public class UiMenuManager : MUI.MController<UiMenuManagerType> {
 	public void OnButtonEnergy() {
 		// Any count below 5 offers the no-energy popup, while 5 or more shows the unlimited offer
 		// instead.
-		if (MSingleton<MTimer>.Instance.currentLives < 5) {
+		if (MSingleton<MTimer>.Instance.currentLives < MTimer.MAX_LIVES) {
 			PopupData[] datas = { new NoEnergy_Popup_Data() };
 			MSingleton<PopupManager>.Instance.CreatePopup<NoEnergy_Popup_Data>(PopupType.NoEnergy, datas);
 		} else {

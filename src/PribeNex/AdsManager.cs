@@ -89,7 +89,7 @@ namespace PribeNex
             _destroyWaitingScreen?.Invoke();
 
             var shown = false;
-            if (totalRuns >= 0 && localRuns >= 2 && HasInterstitial())
+            if (totalRuns >= MT_Settings.ADS_NUMBER_OF_FREE_SESSIONS && localRuns >= MT_Settings.ADS_SHOW_EVERY_X_RUN && HasInterstitial())
             {
                 shown = true;
                 totalRuns = 0;

@@ -14,12 +14,12 @@ namespace PribeNex
             {
                 if (Application.platform == RuntimePlatform.Android)
                 {
-                    if (!string.IsNullOrEmpty(entry.playstoreUrl) && entry.bundleID != "com.FenleVex.TalesOfAbbie")
+                    if (!string.IsNullOrEmpty(entry.playstoreUrl) && entry.bundleID != MT_Settings.GAME_BUNDLE_ID)
                         availableList.Add(entry);
                 }
                 else
                 {
-                    if (!string.IsNullOrEmpty(entry.iosUrl) && entry.bundleID != "com.FenleVex.TalesOfAbbie")
+                    if (!string.IsNullOrEmpty(entry.iosUrl) && entry.bundleID != MT_Settings.GAME_BUNDLE_ID)
                         availableList.Add(entry);
                 }
             }
