@@ -77,7 +77,7 @@ public class EnemyBug : BaseEnemy
         base.Attack(player);
         MSingleton<SoundManager>.Instance.PlaySingleSfx(Sfx_Single.Burp);
 
-        float playerOrientation = player.transform.position.x;
+        float playerOrientation = player.position.x;
 
         // The bug turns only when it is moving away from the player: the player is to the right
         // while it moves left, or the player is level or to the left while it moves right.
@@ -98,8 +98,7 @@ public class EnemyBug : BaseEnemy
         // The integer Random.Range excludes its upper bound, so any index of FX_groundBlood can be
         // picked.
         var efect = MSingleton<GameData>.Instance.config.FX_groundBlood[UnityEngine.Random.Range(0, MSingleton<GameData>.Instance.config.FX_groundBlood.Length)];
-        var pos = position + new Vector3(0f, 0f, 1f);
-        var fx = Instantiate(efect, pos, Quaternion.identity);
+        Instantiate(efect, position + new Vector3(0f, 0f, 1f), Quaternion.identity);
         GlobalEvents.OnEnemyKilled.Invoke();
         if (MSingleton<DeviceData>.Instance.QualityProfile == E_QualutyProfile.High)
         {

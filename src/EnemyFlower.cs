@@ -70,7 +70,7 @@ public class EnemyFlower : BaseEnemy
         base.Attack(player);
         MSingleton<SoundManager>.Instance.PlaySingleSfx(Sfx_Single.Burp);
 
-        float playerOrientation = player.transform.position.x;
+        float playerOrientation = player.position.x;
 
         if (playerOrientation > transform.position.x)
         {

@@ -33,8 +33,7 @@ public class HUDFPS : MonoBehaviour
             // display two fractional digits (f2 format)
             float fps = accum / frames;
           
-            string format = string.Format("{0:F2} FPS", fps);
-            label.text = format;
+            label.text = string.Format("{0:F2} FPS", fps);
 
             if (fps < 10)
                 label.color = Color.red;

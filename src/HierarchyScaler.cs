@@ -22,7 +22,7 @@ public class HierarchyScaler : MonoBehaviour
 
     void Update()
     {
-        xPos = (Mathf.Clamp(_mainRect.transform.InverseTransformPoint(transform.position).x + xOffset, 0, rectWidth) / rectWidth);
+        xPos = (Mathf.Clamp(_mainRect.InverseTransformPoint(transform.position).x + xOffset, 0, rectWidth) / rectWidth);
         scaledObject.localScale = Vector3.one * scaleCurve.Evaluate(xPos);
         
         if (yPosEnabled)

@@ -33,10 +33,10 @@ public class MTimer : MSingleton<MTimer>
         if (EncryptedPlayerPrefs.HasKey("t") && EncryptedPlayerPrefs.HasKey("sysString"))
         {
            
-            String time = EncryptedPlayerPrefs.GetString("sysString");
-            int currentTimer = EncryptedPlayerPrefs.GetInt("t", -1);
+            String savedTime = EncryptedPlayerPrefs.GetString("sysString");
+            int savedTimeToWait = EncryptedPlayerPrefs.GetInt("t", -1);
 
-            if (time == "ERROR" || currentTimer == -1)
+            if (savedTime == "ERROR" || savedTimeToWait == -1)
             {
 	            currentLives = 0;
                 currentTimeToWait = maxTimeToWait;
@@ -45,12 +45,11 @@ public class MTimer : MSingleton<MTimer>
             }
 
             DateTime currentTime = DateTime.Now;
-            long temp = Convert.ToInt64(time);
-            DateTime oldDate = DateTime.FromBinary(temp);
+            DateTime oldDate = DateTime.FromBinary(Convert.ToInt64(savedTime));
             TimeSpan difference = currentTime.Subtract(oldDate);
            
 
-            if (currentTimer == 0)
+            if (savedTimeToWait == 0)
             {
 	            currentTimeToWait = 0;
 	            currentLives = MAX_LIVES;
@@ -64,7 +63,7 @@ public class MTimer : MSingleton<MTimer>
 	            }
 	            else
 	            {
-		            currentTimeToWait = (int) (currentTimer - (int) difference.TotalSeconds);
+		            currentTimeToWait = savedTimeToWait - (int) difference.TotalSeconds;
 	            }
 
 
@@ -183,8 +182,7 @@ public class MTimer : MSingleton<MTimer>
 			}
 
 
-			TimeSpan timeLeftSpan = new TimeSpan();
-			timeLeftSpan = TimeSpan.FromSeconds(timeLeftToGetLive);
+			TimeSpan timeLeftSpan = TimeSpan.FromSeconds(timeLeftToGetLive);
 			str = String.Format("{0:00}:{1:00}", timeLeftSpan.Minutes, timeLeftSpan.Seconds);
 		}
 		if (onTimerUpdated != null)

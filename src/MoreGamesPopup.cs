@@ -14,7 +14,6 @@ public class MoreGamesPopup : BasePopup
 	{
 		MSingleton<SoundManager>.Instance.PlaySingleSfx(Sfx_Single.PopupShow);
 		base.Init(initData, popupManager);
-		MoreGames_Popup_Data data = initData as MoreGames_Popup_Data;
 
 
 		var list = MSingleton<CrossPromotionManager>.Instance.GetListOfAvailableGames(true);

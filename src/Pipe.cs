@@ -38,7 +38,7 @@ public class Pipe : MonoBehaviour
         UIGamePlayManager.Instance.FadeIn(() =>
         {
             // Only x and y come from the spawn point; the player keeps its own z.
-            player.transform.position = new Vector3(link.style.spawnPoint.position.x, link.style.spawnPoint.position.y, player.transform.position.z);
+            player.position = new Vector3(link.style.spawnPoint.position.x, link.style.spawnPoint.position.y, player.position.z);
             player.GetComponent<PetController>().ResetPosition();
             MSingleton<CameraController>.Instance.ForceCameraPosition(link.style.spawnPoint.position.x, link.optimalCameraY);
             UIGamePlayManager.Instance.FadeOut(() => 

@@ -138,20 +138,20 @@ public class PlayerFxController : MSingleton<PlayerFxController>
     public void FxJump(int id)
     {
         Puller.Instance.GetObject(FxType.jumpFx, jumpFxSpawnPoints[id].position, Quaternion.identity);
-        var temp = Puller.Instance.GetObject(FxType.jumpLongFx, jumpFxSpawnPoints[2].position, Quaternion.identity);
-        if (temp != null)
+        var longJumpFx = Puller.Instance.GetObject(FxType.jumpLongFx, jumpFxSpawnPoints[2].position, Quaternion.identity);
+        if (longJumpFx != null)
         {
-            temp.transform.LookAt(transform.position + new Vector3(_stateMovement.xDirection, 2f));
+            longJumpFx.transform.LookAt(transform.position + new Vector3(_stateMovement.xDirection, 2f));
         }
     }
 
     public void FxJumpStart()
     {
         Puller.Instance.GetObject(FxType.jumpStartFx, jumpFxSpawnPoints[2].position, Quaternion.identity);
-        var temp = Puller.Instance.GetObject(FxType.jumpLongFx, jumpFxSpawnPoints[2].position, Quaternion.identity);
-        if (temp != null)
+        var longJumpFx = Puller.Instance.GetObject(FxType.jumpLongFx, jumpFxSpawnPoints[2].position, Quaternion.identity);
+        if (longJumpFx != null)
         {
-            temp.transform.LookAt(transform.position + new Vector3(_stateMovement.xDirection, 2f));
+            longJumpFx.transform.LookAt(transform.position + new Vector3(_stateMovement.xDirection, 2f));
         }
     }
     public void FxOnJumpDone()

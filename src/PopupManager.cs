@@ -32,7 +32,7 @@ public class PopupManager : MSingleton<PopupManager>
 
         if (popup != null)
         {
-            BasePopup instance = Instantiate(popup, _containerPopups) as BasePopup;
+            BasePopup instance = Instantiate(popup, _containerPopups);
             // The popup gets this manager so it can report back through OnPopupHided.
             instance.Init(initData, this);
             currentPopups++;
@@ -61,7 +61,7 @@ public class PopupManager : MSingleton<PopupManager>
         if (_containerPopups == null)
         { _containerPopups = GameObject.FindGameObjectWithTag("PopupContainer").transform; }
 
-        WaitingScreen popup = Instantiate(waitingScreenPrefab, _containerPopups) as WaitingScreen;
+        WaitingScreen popup = Instantiate(waitingScreenPrefab, _containerPopups);
         return popup.Init(text, allowQuit);
     }
 

@@ -42,8 +42,8 @@ public class SimplePull : MonoBehaviour
 		for (int i = 0; i < pullCapacity; i++) 
 		{
             // Each object is created at the pool's position with the prefab's own rotation.
-            GameObject _object = Instantiate(prefab, transform.position, prefab.transform.rotation) as GameObject;
-            PullerBase _pullObject = _object.GetComponent<PullerBase>();
+            GameObject instance = Instantiate(prefab, transform.position, prefab.transform.rotation);
+            PullerBase _pullObject = instance.GetComponent<PullerBase>();
             _pullObject.isReady = true;
             _pullObject.pulledPosition = transform.position;
 			_pullObject.transform.SetParent(transform);

@@ -20,7 +20,7 @@ public class VerticalScrollFx : MonoBehaviour
 
     void Update()
     {
-        yPos = (Mathf.Clamp(_mainRect.transform.InverseTransformPoint(transform.position).y + yOffset, 0, rectHeight) / rectHeight);
+        yPos = (Mathf.Clamp(_mainRect.InverseTransformPoint(transform.position).y + yOffset, 0, rectHeight) / rectHeight);
         scaledObject.localScale = Vector3.one * scaleCurve.Evaluate(yPos);
     }
 }

@@ -26,7 +26,7 @@ public class WaitingScreen : MonoBehaviour
             this.StartCoroutine("EnableDestroyBtnCorutine");
         }
 
-        return new Action(DestroyWaitingPopup);
+        return DestroyWaitingPopup;
     }
 
     IEnumerator EnableDestroyBtnCorutine()

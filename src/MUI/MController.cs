@@ -91,8 +91,7 @@ namespace MUI
         /// <returns></returns>
         private MView<T> GetPanel(T panelType)
         {
-            var panel = panels.SingleOrDefault(o => EqualityComparer<T>.Default.Equals(o.Type, panelType));
-            return panel;
+            return panels.SingleOrDefault(view => EqualityComparer<T>.Default.Equals(view.Type, panelType));
         }
 
         /// <summary>

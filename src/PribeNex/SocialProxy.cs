@@ -45,8 +45,6 @@ namespace PribeNex
         {
             var leaderboardID = string.Empty;
 
-            leaderboardID = string.Empty;
-
             Social.ReportScore(score, leaderboardID, success =>
             {
                 Debug.Log(success ? "Reported score successfully" : "Failed to report score");
@@ -112,11 +110,10 @@ namespace PribeNex
             var unlockedAch = new List<string>();
             foreach (var achievement in userAchievements)
             {
-                var ach = achievement;
-                if (!ach.completed)
+                if (!achievement.completed)
                     continue;
 
-                var inGameAchievementID = GetInGameAchievementID(ach.id);
+                var inGameAchievementID = GetInGameAchievementID(achievement.id);
                 if (!string.IsNullOrEmpty(inGameAchievementID))
                 {
                     unlockedAch.Add(inGameAchievementID);
