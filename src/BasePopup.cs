@@ -38,11 +38,11 @@ public abstract class BasePopup : MonoBehaviour
 
     IEnumerator AnimateCanvases()
     {
-        foreach (var canvas in groupsToAnimate)
+        foreach (var groupAnimator in groupsToAnimate)
         {
-            if (canvas.isInitialized)
+            if (groupAnimator.isInitialized)
             {
-                canvas.Play("Show", 0, 0f);
+                groupAnimator.Play("Show", 0, 0f);
             }
             yield return new WaitForSecondsRealtime(0.1f);
         }

@@ -12,7 +12,7 @@ public class CollectableItem : MonoBehaviour
 
     private Transform target;
     private bool isActivated;
-    private Collector.CollectorType _collector;
+    private Collector.CollectorType _collectorType;
 
     public void OnCollected(Transform target,Collector.CollectorType collector)
     {
@@ -20,7 +20,7 @@ public class CollectableItem : MonoBehaviour
         // ignored.
         if(!isActivated)
         {
-            _collector = collector;
+            _collectorType = collector;
             this.target = target;
             isActivated = true;
         }
@@ -40,7 +40,7 @@ public class CollectableItem : MonoBehaviour
 
             if(Vector3.Distance(pos,targetPos) < MSingleton<GameData>.Instance.config.gemMinDestroyDistance)
             {
-                MSingleton<PlayerManager>.Instance.Collect(type, _collector);
+                MSingleton<PlayerManager>.Instance.Collect(type, _collectorType);
                 MSingleton<Puller>.Instance.GetObject(destroyFx, pos, Quaternion.identity);
                 Destroy(gameObject);
             }

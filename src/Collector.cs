@@ -14,11 +14,11 @@ public class Collector : MonoBehaviour
 
     public CollectorType type;
 
-    private void OnTriggerEnter(Collider c)
+    private void OnTriggerEnter(Collider other)
     {
-        if(c.tag ==  "Collectable")
+        if(other.tag ==  "Collectable")
         {
-            c.GetComponent<CollectableItem>().OnCollected(transform,type);
+            other.GetComponent<CollectableItem>().OnCollected(transform,type);
         }
     }
 }

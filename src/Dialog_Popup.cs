@@ -9,7 +9,7 @@ public class Dialog_Popup : BasePopup
 {
     private List<string> _dialog = new List<string>();
     private int _currentIndex;
-    private string _currentWord = string.Empty;
+    private string _currentLine = string.Empty;
     public CanvasGroup textCanvasGroup;
 
     private Action<BasePopup> _onFinalDialog;
@@ -61,7 +61,7 @@ public class Dialog_Popup : BasePopup
             return;
         }
         status = DialogPopupStatus.Animating;
-        _currentWord = _dialog[_currentIndex];
+        _currentLine = _dialog[_currentIndex];
 
         StopAllCoroutines();
         StartCoroutine(Animate());
@@ -71,7 +71,7 @@ public class Dialog_Popup : BasePopup
     {
         if (string.IsNullOrEmpty(scalerLabel.text))
         {
-            scalerLabel.text = _currentWord;
+            scalerLabel.text = _currentLine;
         }
 
         var animationTime = 0.2f;
@@ -87,8 +87,8 @@ public class Dialog_Popup : BasePopup
 
         textCanvasGroup.alpha = 0;
 
-        mainLabel.text = _currentWord;
-        scalerLabel.text = _currentWord;
+        mainLabel.text = _currentLine;
+        scalerLabel.text = _currentLine;
 
         elapsedTime = 0;
 
@@ -107,8 +107,8 @@ public class Dialog_Popup : BasePopup
 
     private void OnTextAnimationDone()
     {
-        scalerLabel.text = _currentWord;
-        mainLabel.text = _currentWord;
+        scalerLabel.text = _currentLine;
+        mainLabel.text = _currentLine;
         textCanvasGroup.alpha = 1;
 
         StopAllCoroutines();

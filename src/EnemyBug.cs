@@ -62,10 +62,10 @@ public class EnemyBug : BaseEnemy
         InvokeRepeating("CheckDirectionInvoke", UnityEngine.Random.Range(0f, 1f), 1f);
     }
 
-    public void Init(Direction startDirection, float minX, float maxX)
+    public void Init(Direction startDirection, float leftOffset, float rightOffset)
     {
-        maxLeftDistance = minX;
-        maxRightDistance = maxX;
+        maxLeftDistance = leftOffset;
+        maxRightDistance = rightOffset;
         this.startDirection = startDirection;
         // Init runs Start again, so the bounds are worked out from the current position using the
         // new offsets.
@@ -77,15 +77,15 @@ public class EnemyBug : BaseEnemy
         base.Attack(player);
         MSingleton<SoundManager>.Instance.PlaySingleSfx(Sfx_Single.Burp);
 
-        float playerOrientation = player.position.x;
+        float playerX = player.position.x;
 
         // The bug turns only when it is moving away from the player: the player is to the right
         // while it moves left, or the player is level or to the left while it moves right.
-        if (playerOrientation > transform.position.x && xDirection == -1)
+        if (playerX > transform.position.x && xDirection == -1)
         {
             ChangeDirection();
         }
-        else if (playerOrientation <= transform.position.x && xDirection == 1)
+        else if (playerX <= transform.position.x && xDirection == 1)
         {
             ChangeDirection();
         }

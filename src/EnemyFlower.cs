@@ -70,14 +70,14 @@ public class EnemyFlower : BaseEnemy
         base.Attack(player);
         MSingleton<SoundManager>.Instance.PlaySingleSfx(Sfx_Single.Burp);
 
-        float playerOrientation = player.position.x;
+        float playerX = player.position.x;
 
-        if (playerOrientation > transform.position.x)
+        if (playerX > transform.position.x)
         {
             // 90 degrees faces +x and -90 degrees faces -x, the same convention as EnemyBug.
             transform.eulerAngles = new Vector3(0, 90f, 0);
         }
-        else if (playerOrientation <= transform.position.x)
+        else if (playerX <= transform.position.x)
         {
             transform.eulerAngles = new Vector3(0, -90f, 0);
         }

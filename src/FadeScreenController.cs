@@ -11,19 +11,17 @@ public class FadeScreenController : MonoBehaviour
 	private UnityAction onFadeIn;
 	private UnityAction onFadeOut;
 
-	public void FadeIn(UnityAction e)
+	public void FadeIn(UnityAction callback)
 	{
 		ResetAllTriggers();
-		onFadeIn = null;
-		onFadeIn = e;
+		onFadeIn = callback;
 		fadeAnimator.SetTrigger("FadeIn");
 	}
 
-	public void FadeOut(UnityAction e)
+	public void FadeOut(UnityAction callback)
 	{
 		ResetAllTriggers();
-		onFadeOut = null;
-		onFadeOut = e;
+		onFadeOut = callback;
 		fadeAnimator.SetTrigger("FadeOut");
 	}
 

@@ -26,13 +26,13 @@ public class Fx_Cloud : MonoBehaviour {
 			return;
 		}
 
-		Vector3 v3 = transform.position;
-		v3 = Vector3.MoveTowards(v3, v3 + Vector3.left, speed * Time.deltaTime);
+		Vector3 position = transform.position;
+		position = Vector3.MoveTowards(position, position + Vector3.left, speed * Time.deltaTime);
 
-		if (v3.x <= targetX) {
-			v3 = new Vector3(spawnX, v3.y, v3.z);
+		if (position.x <= targetX) {
+			position = new Vector3(spawnX, position.y, position.z);
 		}
 
-		transform.position = v3;
+		transform.position = position;
 	}
 }

@@ -14,9 +14,9 @@ public class GemSet : MonoBehaviour, IActivator
 
 	void Start ()
     {
-        foreach (Animator _item in gems)
+        foreach (Animator gem in gems)
         {
-            _item.enabled = false;
+            gem.enabled = false;
         }
 	}
 
@@ -27,11 +27,11 @@ public class GemSet : MonoBehaviour, IActivator
 
     IEnumerator PlayDelayed() 
     {
-        foreach (var _item in gems)
+        foreach (var gem in gems)
         {
-            if (_item != null)
+            if (gem != null)
             {
-                _item.enabled = true;
+                gem.enabled = true;
             }          
             yield return new WaitForSeconds(0.1f);
         }
@@ -42,11 +42,11 @@ public class GemSet : MonoBehaviour, IActivator
         // The string form of StopCoroutine only stops coroutines started by name, which is why
         // StartPlaying uses the string form.
         StopCoroutine("PlayDelayed");
-        foreach (var _item in gems)
+        foreach (var gem in gems)
         {
-            if (_item != null)
+            if (gem != null)
             {
-                _item.enabled = false;
+                gem.enabled = false;
             }
         }
     }

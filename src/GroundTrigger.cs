@@ -4,16 +4,16 @@ public class GroundTrigger : MonoBehaviour
 {
     public int groundObjects;
 
-    public void OnTriggerEnter(Collider o)
+    public void OnTriggerEnter(Collider other)
     {
-        if(o.tag == "_rock" || o.tag == "Wall"){
+        if(other.tag == "_rock" || other.tag == "Wall"){
             groundObjects++;
         }
     }
 
-    public void OnTriggerExit(Collider o)
+    public void OnTriggerExit(Collider other)
     {
-        if(o.tag == "_rock" || o.tag == "Wall"){
+        if(other.tag == "_rock" || other.tag == "Wall"){
             groundObjects--;
         }
     }

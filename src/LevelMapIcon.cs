@@ -52,17 +52,17 @@ public class LevelMapIcon : EnhancedScrollerCellView
         
 		ResetIcon();
 		_scenario = data;
-		ScenarioSave SeenarioSaveData = MSingleton<ProgressionManager>.Instance.GetScenarioSaveData(_scenario.levelID);
+		ScenarioSave scenarioSave = MSingleton<ProgressionManager>.Instance.GetScenarioSaveData(_scenario.levelID);
 
-		if (index == 0 && SeenarioSaveData == null)
+		if (index == 0 && scenarioSave == null)
 		{
 			SetAsPlayable();
 		}
-		else if (SeenarioSaveData != null)
+		else if (scenarioSave != null)
 		{
 			SetAsPlayable();
             
-			var nrOfStars = SeenarioSaveData.collectedStars;
+			var nrOfStars = scenarioSave.collectedStars;
 			for (int i = 0; i < nrOfStars; i++)
 			{
 				stars[i].enabled = true;

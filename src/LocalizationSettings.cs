@@ -16,9 +16,9 @@ public class LocalizationSettings : ScriptableObject
     public static LanguageCode GetLanguageEnum(string langCode)
     {
         langCode = langCode.ToUpper();
-        foreach (LanguageCode l in Enum.GetValues(typeof(LanguageCode)))
+        foreach (LanguageCode code in Enum.GetValues(typeof(LanguageCode)))
         {
-            if (l + string.Empty == langCode) return l;
+            if (code + string.Empty == langCode) return code;
         }
 
         Debug.LogError("ERORR: There is no language: [" + langCode + "]");

@@ -143,7 +143,7 @@ public class MTimer : MSingleton<MTimer>
 
 	private void LiveTimer()
 	{
-		var keepLives = currentLives;
+		var livesBefore = currentLives;
 		currentTimeToWait--;
 
 		if (currentTimeToWait == 0)
@@ -159,7 +159,7 @@ public class MTimer : MSingleton<MTimer>
 
 		OnTimerUpdated(currentTimeToWait, currentLives);
 
-		if (keepLives != currentLives)
+		if (livesBefore != currentLives)
 		{
 			OnNewLiveArrived(currentLives, MAX_LIVES);
 		}
@@ -167,7 +167,7 @@ public class MTimer : MSingleton<MTimer>
 
 	private void OnTimerUpdated(int timeLeft, int lives)
 	{
-		String str = String.Empty;
+		String timerText = String.Empty;
 		if (timeLeft > 0)
 		{
 
@@ -177,17 +177,17 @@ public class MTimer : MSingleton<MTimer>
 			}
 			else
 			{
-				int timeTimes = Mathf.FloorToInt(timeLeft / TIME_TO_GET_LIVE);
-				timeLeftToGetLive = timeLeft - (timeTimes * TIME_TO_GET_LIVE);
+				int wholePeriods = Mathf.FloorToInt(timeLeft / TIME_TO_GET_LIVE);
+				timeLeftToGetLive = timeLeft - (wholePeriods * TIME_TO_GET_LIVE);
 			}
 
 
 			TimeSpan timeLeftSpan = TimeSpan.FromSeconds(timeLeftToGetLive);
-			str = String.Format("{0:00}:{1:00}", timeLeftSpan.Minutes, timeLeftSpan.Seconds);
+			timerText = String.Format("{0:00}:{1:00}", timeLeftSpan.Minutes, timeLeftSpan.Seconds);
 		}
 		if (onTimerUpdated != null)
 		{
-			onTimerUpdated(str);
+			onTimerUpdated(timerText);
 		}
 	}
 

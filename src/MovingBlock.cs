@@ -31,12 +31,12 @@ public class MovingBlock : MonoBehaviour
     }
 
    
-    void OnCollisionEnter(Collision o)
+    void OnCollisionEnter(Collision collision)
     {
         // The list is never cleared, so each GameObject can trigger an impact only once for the
         // block's lifetime.
-        if (collisionObjects.Contains(o.gameObject)) { return; }
-        collisionObjects.Add(o.gameObject); 
+        if (collisionObjects.Contains(collision.gameObject)) { return; }
+        collisionObjects.Add(collision.gameObject); 
         
         if (!_hitCooldown)
         {

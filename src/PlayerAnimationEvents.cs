@@ -61,32 +61,32 @@ public class PlayerAnimationEvents : MonoBehaviour
         if (!_playerCharacterController.enabled || !_playerCharacterController.isGrounded) { return; }
 
         // Play footstep sound
-        Sfx_Sequence _sfxSequence = Sfx_Sequence.Run_Grass;
+        Sfx_Sequence sfxSequence = Sfx_Sequence.Run_Grass;
 
         // Starting one unit above the pivot keeps the ray origin above the ground the pivot stands
         // on. The ray reaches 100 units and only hits layers in groundCheckerMask.
-        Ray _ray = new Ray(transform.position + Vector3.up, Vector3.down);
-        RaycastHit _raycastHit;
+        Ray ray = new Ray(transform.position + Vector3.up, Vector3.down);
+        RaycastHit hit;
         // If the ray hits nothing, no footstep plays. Every branch of the switch assigns a
         // sequence, so the Run_Grass value set above is always replaced before playing.
-        if (Physics.Raycast(_ray, out _raycastHit, 100, _playerMovementState.groundCheckerMask))
+        if (Physics.Raycast(ray, out hit, 100, _playerMovementState.groundCheckerMask))
         {
-            switch (_raycastHit.collider.tag)
+            switch (hit.collider.tag)
             {
                 case "_grass":
-                    _sfxSequence = Sfx_Sequence.Run_Grass;
+                    sfxSequence = Sfx_Sequence.Run_Grass;
                     break;
 
                 case "_rock":
-                    _sfxSequence = Sfx_Sequence.Run_Rock;
+                    sfxSequence = Sfx_Sequence.Run_Rock;
                     break;
 
                 default:
-                    _sfxSequence = Sfx_Sequence.Run_Other;
+                    sfxSequence = Sfx_Sequence.Run_Other;
                     break;
             }
 
-            SoundManager.Instance.PlaySfxSeqence(_sfxSequence, 0);
+            SoundManager.Instance.PlaySfxSeqence(sfxSequence, 0);
         }
     }
     #endregion

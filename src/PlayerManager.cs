@@ -58,9 +58,9 @@ public class PlayerManager : MSingleton<PlayerManager>
         _fsm.DoTransition(transition.ToString());
     }
 
-    private void OnGameStatusChanged(GameState o)
+    private void OnGameStatusChanged(GameState state)
     {
-        switch (o)
+        switch (state)
         {
             case GameState.Init:
                 FsmTransition(E_FsmTransition.toMovement);

@@ -28,11 +28,11 @@ public class PopupManager : MSingleton<PopupManager>
 
         // SingleOrDefault throws if two entries share one type; with no match it returns null and
         // nothing is created.
-        BasePopup popup = popups.SingleOrDefault(o => o.Type == type);
+        BasePopup prefab = popups.SingleOrDefault(o => o.Type == type);
 
-        if (popup != null)
+        if (prefab != null)
         {
-            BasePopup instance = Instantiate(popup, _containerPopups);
+            BasePopup instance = Instantiate(prefab, _containerPopups);
             // The popup gets this manager so it can report back through OnPopupHided.
             instance.Init(initData, this);
             currentPopups++;
@@ -49,9 +49,9 @@ public class PopupManager : MSingleton<PopupManager>
         return CreatePopup<T>(type, datas.OfType<T>().FirstOrDefault());
     }
 
-    public void OnPopupHided(BasePopup o)
+    public void OnPopupHided(BasePopup popup)
     {
-        Destroy(o.gameObject);
+        Destroy(popup.gameObject);
         // The count stays correct only if each created popup reports here exactly once.
         currentPopups--;
     }

@@ -74,8 +74,8 @@ public class ProgressionManager : MSingleton<ProgressionManager>
 
     public void SaveLevelResult(string levelID, int stars)
     {
-        var scenario = GetScenarioSaveData(levelID);
-        if (scenario == null)
+        var savedScenario = GetScenarioSaveData(levelID);
+        if (savedScenario == null)
         {
             gameProgression.savedScenarios.Add(new ScenarioSave(levelID, stars));
         }
@@ -83,9 +83,9 @@ public class ProgressionManager : MSingleton<ProgressionManager>
         {
             // Only a better result is kept: a saved 2 followed by a new 1 stays at 2, and the data
             // is written either way.
-            if (scenario.collectedStars < stars)
+            if (savedScenario.collectedStars < stars)
             {
-                scenario.collectedStars = stars;
+                savedScenario.collectedStars = stars;
             }
         }
         SaveCurrentProgression();

@@ -29,59 +29,59 @@ public class Puller : MSingleton<Puller>
 
 	public GameObject GetObject(FxType type,Vector3 position,Quaternion rotation)
 	{
-		PullerBase pull = null;
+		PullerBase pooledObject = null;
 		
 		// A new FxType needs both a SimplePull field and a case here; a value without a case
-		// leaves pull null, so GetObject returns null.
+		// leaves pooledObject null, so GetObject returns null.
 		switch(type)
 		{
 		case FxType.diamondSmall_collect:
-			pull = pullDiamondFx.GetObject();
+			pooledObject = pullDiamondFx.GetObject();
 			break;
 		case FxType.portal_GetIn:
-			pull = pullPortalGetIn.GetObject();
+			pooledObject = pullPortalGetIn.GetObject();
 			break;
 		case FxType.hitGroundBats:
-			pull = pullHitGroundBats.GetObject();
+			pooledObject = pullHitGroundBats.GetObject();
 			break;
 		case FxType.jumpLongFx:
-			pull = pullJumpLong.GetObject();
+			pooledObject = pullJumpLong.GetObject();
 			break;
 		case FxType.jumpStartFx:
-			pull = pullJumpStart.GetObject();
+			pooledObject = pullJumpStart.GetObject();
 			break;
 		case FxType.jumpFx:
-			pull = pullJumpFx.GetObject();
+			pooledObject = pullJumpFx.GetObject();
 			break;
         case FxType.bloodSplashFx:
-            pull = pullBloodSplashFx.GetObject();
+            pooledObject = pullBloodSplashFx.GetObject();
             break;
         case FxType.bloodFountainFx:
-            pull = pullBloodFountainFx.GetObject();
+            pooledObject = pullBloodFountainFx.GetObject();
             break;
         case FxType.hitCellingFx:
-            pull = pullHitCellingFx.GetObject();
+            pooledObject = pullHitCellingFx.GetObject();
             break;
 
         case FxType.keyCollectedFx:
-            pull = pullKeyCollected.GetObject();
+            pooledObject = pullKeyCollected.GetObject();
             break;
 	    case FxType.destroyPlatform:
-	        pull = pullDestroyPlatform.GetObject();
+	        pooledObject = pullDestroyPlatform.GetObject();
 	        break;
         case FxType.gemGreenBig:
-            pull = pullGemGreen.GetObject();
+            pooledObject = pullGemGreen.GetObject();
             break;
         }
 		
-		if(pull != null)
+		if(pooledObject != null)
 		{
 			// Position and rotation are set before Init, so the effect starts at the requested
 			// spot.
-			pull.transform.position = position;
-			pull.transform.rotation = rotation;
-			pull.Init();
-			return pull.gameObject;
+			pooledObject.transform.position = position;
+			pooledObject.transform.rotation = rotation;
+			pooledObject.Init();
+			return pooledObject.gameObject;
 
 		}
 		// Callers must handle null, which comes back whenever the pool's next slot is busy.

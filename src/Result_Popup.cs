@@ -41,8 +41,8 @@ public class Result_Popup : BasePopup
 
         base.Init(initData, popupManager);
 
-        var result = initData as Result_Popup_Data;
-        _onDone = result.onDone;
+        var data = initData as Result_Popup_Data;
+        _onDone = data.onDone;
 
         var total = MSingleton<ProgressionManager>.Instance.CurrentScenario.totalDiamonds;
         var diamond = MSingleton<SesionStats>.Instance.Diamonds;
@@ -134,11 +134,11 @@ public class Result_Popup : BasePopup
         StartCoroutine("FireworksLoop");
     }
 
-    void CheckStar(float v)
+    void CheckStar(float fill)
     {
         // Each call lights at most one star; because the bar calls it every frame, stars light in
         // order.
-        if (currentStar < 3 && v >= starRanges[currentStar])
+        if (currentStar < 3 && fill >= starRanges[currentStar])
         {
             starFxFx[currentStar].Play();
 

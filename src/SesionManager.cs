@@ -61,11 +61,10 @@ public class SesionManager : MonoBehaviour
         if (DeviceData.Instance.QualityProfile == E_QualutyProfile.Low)
         {
             // Disable high quality objects
-            GameObject[] _items;
-            _items = GameObject.FindGameObjectsWithTag("HQ");
-            foreach (GameObject _item in _items)
+            GameObject[] hqObjects = GameObject.FindGameObjectsWithTag("HQ");
+            foreach (GameObject hqObject in hqObjects)
             {
-                _item.SetActive(false);
+                hqObject.SetActive(false);
             }
         }
     }

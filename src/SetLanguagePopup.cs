@@ -14,8 +14,8 @@ public class SetLanguagePopup : BasePopup
         MSingleton<SoundManager>.Instance.PlaySingleSfx(Sfx_Single.PopupShow);
 
         base.Init(initData, popupManager);
-        var result = initData as SetLanguagePopupData;
-        _onDone = result.onDone;
+        var data = initData as SetLanguagePopupData;
+        _onDone = data.onDone;
     }
 
     /// <summary>

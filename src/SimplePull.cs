@@ -43,11 +43,11 @@ public class SimplePull : MonoBehaviour
 		{
             // Each object is created at the pool's position with the prefab's own rotation.
             GameObject instance = Instantiate(prefab, transform.position, prefab.transform.rotation);
-            PullerBase _pullObject = instance.GetComponent<PullerBase>();
-            _pullObject.isReady = true;
-            _pullObject.pulledPosition = transform.position;
-			_pullObject.transform.SetParent(transform);
-		    pullArray[i] = _pullObject;
+            PullerBase pulledObject = instance.GetComponent<PullerBase>();
+            pulledObject.isReady = true;
+            pulledObject.pulledPosition = transform.position;
+			pulledObject.transform.SetParent(transform);
+		    pullArray[i] = pulledObject;
 			// isReady was set to true just before Init, and PulledObject's Init leaves it true, so
 			// an object can be handed out before its startup play has ended.
 			pullArray[i].Init();

@@ -37,9 +37,9 @@ public class TutorialManager : MonoBehaviour
             }));
     }
     
-    private void OnNewTutorialStep(E_TutorialStep o)
+    private void OnNewTutorialStep(E_TutorialStep step)
     {
-        _lastStep = o;
+        _lastStep = step;
 
         if (_currentTutorialPopup != null)
         {
@@ -47,7 +47,7 @@ public class TutorialManager : MonoBehaviour
             _currentTutorialPopup = null;
         }
 
-        switch (o)
+        switch (step)
         {
             case E_TutorialStep.stepA: 
                 StartCoroutine("InitFirstStep");

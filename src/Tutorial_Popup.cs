@@ -14,11 +14,11 @@ public class Tutorial_Popup : BasePopup
     {
         base.Init(initData, popupManager);
 
-        var result = initData as TutorialPopupData;
+        var data = initData as TutorialPopupData;
         // The enum value's name must match an animator state, and normalized time 0 restarts the
         // state from its beginning.
-        actionAnimator.Play(result.animation.ToString(), 0, 0);
-        desceiptionLabel.text = result.desctiption;
+        actionAnimator.Play(data.animation.ToString(), 0, 0);
+        desceiptionLabel.text = data.desctiption;
     }
 }
 

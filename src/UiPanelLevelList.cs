@@ -17,20 +17,20 @@ public class UiPanelLevelList : MUI.MView<UiMenuManagerType> {
 	void Start () {
 		scrollController.InitLevelList(MSingleton<GameData>.Instance.scenarios.availableCampaignScenarios);
 		if (MSingleton<ProgressionManager>.Instance.CurrentScenario != null) {
-			int i = 0;
+			int scenarioIndex = 0;
 
 			if (ProgressionManager.wasLevelFinished) {
-				i = MSingleton<GameData>.Instance.scenarios.GetScenarioIndex(MSingleton<ProgressionManager>.Instance.CurrentScenario);
-				if (i < MSingleton<GameData>.Instance.scenarios.availableCampaignScenarios.Count) {
-					i++;
+				scenarioIndex = MSingleton<GameData>.Instance.scenarios.GetScenarioIndex(MSingleton<ProgressionManager>.Instance.CurrentScenario);
+				if (scenarioIndex < MSingleton<GameData>.Instance.scenarios.availableCampaignScenarios.Count) {
+					scenarioIndex++;
 				}
 			} else {
-				i = MSingleton<GameData>.Instance.scenarios.GetScenarioIndex(MSingleton<ProgressionManager>.Instance.CurrentScenario);
+				scenarioIndex = MSingleton<GameData>.Instance.scenarios.GetScenarioIndex(MSingleton<ProgressionManager>.Instance.CurrentScenario);
 			}
 
 			// After a finished level the next cell is targeted, so index 4 becomes 5. Subtracting
 			// 140 leaves room before that cell.
-			scrollController.scroller.ScrollPosition = scrollController.scroller.GetScrollPositionForCellViewIndex(i, EnhancedScroller.CellViewPositionEnum.Before) - 140f;
+			scrollController.scroller.ScrollPosition = scrollController.scroller.GetScrollPositionForCellViewIndex(scenarioIndex, EnhancedScroller.CellViewPositionEnum.Before) - 140f;
 		}else{
 			scrollController.scroller.ScrollPosition = PlayerPrefs.GetFloat("levelListX", 0f);
 		}

@@ -69,17 +69,17 @@ namespace PribeNex
                 OnInterstitialClosed(false);
         }
 
-        private void DidCloseInterstitial(CBLocation obj)
+        private void DidCloseInterstitial(CBLocation location)
         {
             OnInterstitialClosed(true);
         }
 
-        private void DidDismissInterstitial(CBLocation obj)
+        private void DidDismissInterstitial(CBLocation location)
         {
             OnInterstitialClosed(true);
         }
 
-        private void DidFailToLoadInterstitial(CBLocation arg1, CBImpressionError arg2)
+        private void DidFailToLoadInterstitial(CBLocation location, CBImpressionError error)
         {
             OnInterstitialClosed(false);
         }
@@ -115,14 +115,14 @@ namespace PribeNex
                 OnRewardedVideoClosed(false);
         }
 
-        private void DidCloseRewardedVideo(CBLocation obj)
+        private void DidCloseRewardedVideo(CBLocation location)
         {
             Debug.LogError("DidCloseRewardedVideo");
         }
 
-        private void DidFailToLoadRewardedVideo(CBLocation arg1, CBImpressionError arg2)
+        private void DidFailToLoadRewardedVideo(CBLocation location, CBImpressionError error)
         {
-            Debug.LogError("DidFailToLoadRewardedVideo " + arg2);
+            Debug.LogError("DidFailToLoadRewardedVideo " + error);
             OnRewardedVideoClosed(false);
         }
 
@@ -132,7 +132,7 @@ namespace PribeNex
             OnRewardedVideoClosed(true);
         }
 
-        private void DidDismissRewardedVideo(CBLocation obj)
+        private void DidDismissRewardedVideo(CBLocation location)
         {
             Debug.LogError("DidDismissRewardedVideo");
             OnRewardedVideoClosed(false);

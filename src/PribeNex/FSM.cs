@@ -146,8 +146,8 @@ namespace PribeNex
 
         public void AddTransition(FsmTransition transition)
         {
-            FsmTransition obj = _transitions.SingleOrDefault(o => o.ID == transition.ID || o.TatgetState == transition.TatgetState);
-            if (obj != null)
+            FsmTransition existing = _transitions.SingleOrDefault(o => o.ID == transition.ID || o.TatgetState == transition.TatgetState);
+            if (existing != null)
             {
                 Debug.LogError(string.Format("Transition {0}, exists", transition.ID));
                 return;

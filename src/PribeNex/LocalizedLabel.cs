@@ -35,15 +35,15 @@ namespace PribeNex
             if (!string.IsNullOrEmpty(id))
                 _label.text = Language.Get(id);
 
-            LabelLocalizedData d = data.SingleOrDefault(k => k.language == Language.CurrentLanguage());
+            LabelLocalizedData localizedData = data.SingleOrDefault(k => k.language == Language.CurrentLanguage());
 
-            if (d != null)
+            if (localizedData != null)
             {
-                _label.font = d.font;
-                _label.fontSize = d.fontSize;
-                _label.resizeTextMinSize = d.min;
-                _label.resizeTextMaxSize = d.max;
-                _label.lineSpacing = d.lineSpacing;
+                _label.font = localizedData.font;
+                _label.fontSize = localizedData.fontSize;
+                _label.resizeTextMinSize = localizedData.min;
+                _label.resizeTextMaxSize = localizedData.max;
+                _label.lineSpacing = localizedData.lineSpacing;
             }
         }
 
