@@ -47,7 +47,7 @@ namespace UnityEngine
             clipTime = data == null ? 0f : Mathf.Clamp01(normalizedTime) * data.length;
         }
 
-        internal abstract float Speed { get; }
+        internal abstract float TimeStep { get; }
 
         internal abstract void Ended();
 
@@ -64,7 +64,7 @@ namespace UnityEngine
                 Ended();
                 return;
             }
-            clipTime += Speed;
+            clipTime += TimeStep;
             if (clipTime < clip.length) return;
             if (clip.loop) clipTime -= clip.length;
             else Ended();
@@ -78,7 +78,7 @@ namespace UnityEngine
 
         public bool isInitialized { get { return gameObject.activeInHierarchy; } }
 
-        internal override float Speed { get { return updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime; } }
+        internal override float TimeStep { get { return updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime; } }
 
         internal override void Ended() { current = null; }
 
@@ -123,7 +123,7 @@ namespace UnityEngine
 
         public bool isPlaying { get { return current != null; } }
 
-        internal override float Speed { get { return Time.deltaTime * this[current].speed; } }
+        internal override float TimeStep { get { return Time.deltaTime * this[current].speed; } }
 
         internal override void Ended()
         {

@@ -92,7 +92,7 @@ namespace UnityEngine
             RunInvokes();
             RunRoutines(false);
             foreach (var go in LiveObjects)
-                foreach (var clips in go.components.OfType<ClipPlayer>().ToArray()) clips.Advance();
+                foreach (var player in go.components.OfType<ClipPlayer>().ToArray()) player.Advance();
             Broadcast("LateUpdate", null, true);
             RunRoutines(true);
 
@@ -377,7 +377,7 @@ namespace UnityEngine
             {
                 var copy = CopyTree(source, map);
                 foreach (var pair in map.ToArray())
-                    if (pair.Key is Component from) CopyFields(from, (Component)pair.Value, map);
+                    if (pair.Key is Component from) CopyFields(from, pair.Value, map);
                 copy.name = source.name + "(Clone)";
                 if (parent != null) copy.transform.SetParent(parent, false);
                 if (position.HasValue)
