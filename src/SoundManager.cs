@@ -57,7 +57,7 @@ public class SoundManager : MSingleton<SoundManager>
 
     private void InitSoundManager()
     {
-        AudioListener.pause = PlayerPrefs.GetInt("soundPause", 0) == 1 ? true : false;
+        AudioListener.pause = PlayerPrefs.GetInt("soundPause", 0) == 1;
         isMutted = AudioListener.pause;
         PlayerPrefs.SetInt("soundPause", AudioListener.pause ? 1 : 0);
 

@@ -38,7 +38,7 @@ namespace PribeNex
 
         public bool HasRewardedVideo()
         {
-            return _providersRewardedVdo.Any(provider => provider.HasRewardedVdo() == true);
+            return _providersRewardedVdo.Any(provider => provider.HasRewardedVdo());
         }
 
         public void ShowRewardedVideo(Action<bool> callback, MT_AdProvider provider)
